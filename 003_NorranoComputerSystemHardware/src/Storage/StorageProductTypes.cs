@@ -1,0 +1,8 @@
+namespace Norrano.ComputerSystemHardware.Storage
+{
+    public enum StorageProductTypes
+    {
+        Unknown,
+        SSD
+    }
+}
