@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Norrano.ComputerSystemHardware.Storage;
 using Norrano.ComputerSystemHardware.Storage.FileSystem;
 using Norrano.ComputerSystemHardware.Storage.Metadata;
+using SSDDashboard.Utilities;
 using Xunit;
 
 namespace SSDDashboard.Tests
@@ -34,16 +35,41 @@ namespace SSDDashboard.Tests
         }
 
         [Fact]
-        public async Task FirmwareUpdateInstallsTheImage()
+        public async Task FirmwareUpdateInstallsTheNewerImageFound()
         {
             GenericDiskDrive gigastorage = (await Workers.ScanAsync())[1];
-            FirmwareUpdateBackgroundWorker worker = new FirmwareUpdateBackgroundWorker()
-            {
-                NewFirmwareBinaryFilePath = Path.Combine(MetadataFileInfo.GetFirmwareModulesDirectoryPath(), "SM2263", "G1.10.bin")
-            };
+            string newRevision, newFilePath;
 
+            Assert.True(FirmwareBinaryFileFinder.IsLatestExist(gigastorage, out newRevision, out newFilePath));
+            Assert.Equal("G1.10", newRevision);
+            Assert.Equal(Path.Combine(MetadataFileInfo.GetFirmwareModulesDirectoryPath(), "SM2263/G1.10.bin"), newFilePath);
+
+            FirmwareUpdateBackgroundWorker worker = new FirmwareUpdateBackgroundWorker() { NewFirmwareBinaryFilePath = newFilePath };
             Assert.Null((await Workers.RunAsync(worker, gigastorage)).Error);
-            Assert.Equal("G1.10", (await Workers.ScanAsync())[1].IdentifyDeviceData.FirmwareRevision);
+
+            // Updated, the drive reads the new revision, for which no newer image is listed.
+            gigastorage = (await Workers.ScanAsync())[1];
+            Assert.Equal("G1.10", gigastorage.IdentifyDeviceData.FirmwareRevision);
+            Assert.False(FirmwareBinaryFileFinder.IsLatestExist(gigastorage, out newRevision, out newFilePath));
+            Assert.Equal(string.Empty, newRevision + newFilePath);
+        }
+
+        /// <summary>
+        /// The Sata drive's image is listed but missing; the SM2262 drive's entry names an image
+        /// for SM2263; the drive without a volume has no entry.
+        /// </summary>
+        [Theory]
+        [InlineData(0)]
+        [InlineData(2)]
+        [InlineData(3)]
+        public async Task NoNewerImageIsFoundWhenNoneFits(int physicalAddress)
+        {
+            GenericDiskDrive drive = (await Workers.ScanAsync())[physicalAddress];
+            string newRevision, newFilePath;
+
+            Assert.False(FirmwareBinaryFileFinder.IsLatestExist(drive, out newRevision, out newFilePath));
+            Assert.Equal(string.Empty, newRevision);
+            Assert.Equal(string.Empty, newFilePath);
         }
 
         [Fact]

@@ -1,0 +1,8 @@
+namespace Norrano.SkinColor
+{
+    public enum AppThemeTypes
+    {
+        Light,
+        Dark
+    }
+}

@@ -1,0 +1,10 @@
+namespace Norrano.SkinColor
+{
+    public enum GuiAccentColors
+    {
+        Blue,
+        Orange,
+        Red,
+        Green
+    }
+}
