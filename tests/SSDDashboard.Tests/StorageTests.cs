@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Norrano.ComputerSystemHardware.Storage;
 using Norrano.ComputerSystemHardware.Storage.Controllers.FirmwareModules;
 using Norrano.ComputerSystemHardware.Storage.Metadata;
+using Norrano.Xml;
 using Xunit;
 
 namespace SSDDashboard.Tests
@@ -111,6 +112,16 @@ namespace SSDDashboard.Tests
             Assert.Equal(1, MetadataFileInfo.IndexOf(combinationsV2, StorageControllerVendors.SiliconMotion, "G0.90"));
             Assert.Equal(-1, MetadataFileInfo.IndexOf(combinationsV2, StorageControllerVendors.Phison, "G1.00"));
             Assert.Equal(-1, MetadataFileInfo.IndexOf(combinationsV2, StorageControllerVendors.SiliconMotion, "G1.10"));
+        }
+
+        [Fact]
+        public void MetadataThatIsMissingOrInTheOtherFormIsNotRead()
+        {
+            List<FirmwareUpdateCombination> combinations = new List<FirmwareUpdateCombination>();
+
+            Assert.False(new GenericConfigurationFile<List<FirmwareUpdateCombination>>(MetadataFileInfo.GetFilePath()).Read(ref combinations));
+            Assert.False(new GenericConfigurationFile<List<FirmwareUpdateCombination>>(MetadataFileInfo.GetFilePath() + ".missing").Read(ref combinations));
+            Assert.Empty(combinations);
         }
 
         [Fact]
