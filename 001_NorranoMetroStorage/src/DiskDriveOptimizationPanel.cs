@@ -10,7 +10,7 @@ namespace Norrano.Metro.Storage
     /// </summary>
     public partial class DiskDriveOptimizationPanel : UserControl
     {
-        public static readonly RoutedEvent OptimizeButtonClickEvent = EventManager.RegisterRoutedEvent(" OptimizeButtonClick", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(DiskDriveOptimizationPanel));
+        public static readonly RoutedEvent OptimizeButtonClickEvent = EventManager.RegisterRoutedEvent("OptimizeButtonClick", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(DiskDriveOptimizationPanel));
         public static readonly RoutedEvent CancelButtonClickEvent = EventManager.RegisterRoutedEvent("CancelButtonClick", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(DiskDriveOptimizationPanel));
 
         /// <summary>

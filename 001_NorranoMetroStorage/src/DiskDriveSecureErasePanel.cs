@@ -56,12 +56,12 @@ namespace Norrano.Metro.Storage
         }
 
         /// <summary>
-        /// Hiding the indicator enables Erase without consulting IsOperatingSystemDisk.
+        /// Hiding the indicator enables Erase again, unless IsOperatingSystemDisk blocks it.
         /// </summary>
         public void ShowContinuousProgressBar(bool bShowBusyIndicator)
         {
             IndicatorProgressBar.Visibility = (bShowBusyIndicator) ? Visibility.Visible : Visibility.Hidden;
-            EraseButton.IsEnabled = !bShowBusyIndicator;
+            EraseButton.IsEnabled = !bShowBusyIndicator && !IsOperatingSystemDisk;
         }
 
         public bool IsContinuousProgressBarVisible()

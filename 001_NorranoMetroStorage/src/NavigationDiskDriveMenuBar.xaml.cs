@@ -389,8 +389,8 @@ namespace Norrano.Metro.Storage
                 return;
             }
 
-            // Sums the explicit Width of the buttons, which here comes from ButtonWidth. Margins
-            // are not included, and an element with no explicit Width adds NaN, which makes the
+            // Sums the explicit Width of the buttons, which here comes from ButtonWidth, and their
+            // left and right margins. An element with no explicit Width adds NaN, which makes the
             // comparison below false and hides both arrows.
             double totalContentWidth = 0;
             foreach (UIElement content in DiskDriveStackPanel.Children)
@@ -398,7 +398,7 @@ namespace Norrano.Metro.Storage
                 if (content is FrameworkElement)
                 {
                     FrameworkElement fe = (FrameworkElement)content;
-                    totalContentWidth += fe.Width;
+                    totalContentWidth += fe.Width + fe.Margin.Left + fe.Margin.Right;
                 }
             }
 
@@ -417,9 +417,9 @@ namespace Norrano.Metro.Storage
                 scrollViewerWidth += DiskDriveRightRepeatButton.Width;
             }
 
-            // For example, 5 buttons at the default 58.82 wide come to 294.1. If the available
-            // width is 250, scrolling is possible, and each arrow shows only when the view can
-            // still move that way.
+            // For example, 5 buttons at the default 58.82 wide with 8 on each side come to 374.1.
+            // If the available width is 350, scrolling is possible, and each arrow shows only when
+            // the view can still move that way.
             if (scrollViewerWidth < totalContentWidth)
             {
                 bool isAtStart = false;
