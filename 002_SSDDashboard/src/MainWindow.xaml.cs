@@ -167,7 +167,7 @@ namespace SSDDashboard
             Loaded += MainWindow_Loaded;
             Dispatcher.ShutdownStarted += Dispatcher_ShutdownStarted;
             // SystemEvents handlers are static events. They hold a reference to this window until
-            // they are removed.
+            // they are removed, which Dispatcher_ShutdownStarted does.
             SystemEvents.PowerModeChanged += SystemEvents_PowerModeChanged;
             SystemEvents.UserPreferenceChanged += SystemEvents_UserPreferenceChanged;
         }
@@ -560,6 +560,8 @@ namespace SSDDashboard
 
         private void Dispatcher_ShutdownStarted(object sender, EventArgs e)
         {
+            SystemEvents.PowerModeChanged -= SystemEvents_PowerModeChanged;
+            SystemEvents.UserPreferenceChanged -= SystemEvents_UserPreferenceChanged;
         }
 
         /// <summary>
@@ -816,9 +818,10 @@ namespace SSDDashboard
 
             e.Handled = true;
 
-            // A negative selection means no drive is selected. The feature menu is reset to
-            // QuickView and no panel is loaded.
-            if (userEventArgs.NewSelection < 0)
+            // A negative selection means no drive is selected, and one beyond the list is a stale
+            // index from before a rescan whose menu refresh is still pending. The feature menu is
+            // reset to QuickView and no panel is loaded.
+            if (userEventArgs.NewSelection < 0 || userEventArgs.NewSelection >= this.m_diskDrivers.Count)
             {
                 this.ucNavigationFeatureMenuBar.FeatureFlag = StorageControllerFeatureTypes.QuickView;
                 this.ucNavigationFeatureMenuBar.FeatureSelection = StorageControllerFeatureTypes.QuickView;

@@ -94,8 +94,11 @@ namespace SSDDashboard.Features
             // Process save file dialog box results
             if (result == true)
             {
-                // Save document
-                WriteToCsvFile(dlg.FileName, this.ucDiskDriveSmartPanel.RawDatas.ToList());
+                // Save document, and tell the user when the file could not be written.
+                if (!WriteToCsvFile(dlg.FileName, this.ucDiskDriveSmartPanel.RawDatas.ToList()))
+                {
+                    MessageBox.Show(string.Format("The S.M.A.R.T. list could not be saved to {0}.", dlg.FileName), "Export", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
             }
         }
 

@@ -190,7 +190,8 @@ namespace SSDDashboard.Features
 
         /// <summary>
         /// Resets the summary to an empty identify record: health 100, a temperature sensor assumed
-        /// present, and every counter at 0.
+        /// present, and every counter at 0. The drive is dropped, so the tick no longer refreshes
+        /// it and selecting it again fills the summary anew.
         /// </summary>
         public bool InitializeDevice()
         {
@@ -200,6 +201,10 @@ namespace SSDDashboard.Features
             float healthyValue = 100;
             string healthText = string.Empty;
 
+            lock (this.m_diskDriveObjectLocker)
+            {
+                this.m_diskDriveManager = null;
+            }
 
             newIdentify = new CommonIdentifyData();
             this.ucDiskDriveSummaryPanel.InitializeDiskSummary(newIdentify);
@@ -398,8 +403,8 @@ namespace SSDDashboard.Features
 
         /// <summary>
         /// The timer is stopped while SMART is read and started again afterward, so a slow read
-        /// cannot stack ticks. If no drive is set, the early return inside the lock leaves the
-        /// timer stopped.
+        /// cannot stack ticks. If no drive is set, the timer is started again without a read, so
+        /// a drive set later is refreshed.
         /// </summary>
         private void HardwareMonitorDispatcherTimer_Tick(object sender, EventArgs e)
         {
@@ -419,6 +424,7 @@ namespace SSDDashboard.Features
             {
                 if (this.m_diskDriveManager == null)
                 {
+                    dispatcherTimer.Start();
                     return;
                 }
 

@@ -57,7 +57,7 @@ namespace SSDDashboard.MetroDialog
         {
             InitializeComponent();
             // The scan starts on Loaded, not in the constructor, so the dialog is on screen before
-            // work begins. Every Loaded event starts a new worker.
+            // work begins. A Loaded event starts a new worker unless one is still running.
             this.Loaded += ScanStorageDialog_Loaded;
             this.m_backgroundWorker = null;
         }
@@ -72,6 +72,11 @@ namespace SSDDashboard.MetroDialog
 
         private void ScanStorageDialog_Loaded(object sender, RoutedEventArgs e)
         {
+            if (this.m_backgroundWorker != null)
+            {
+                return;
+            }
+
             // Assigned to a plain BackgroundWorker field, so only its completion event is wired;
             // progress is shown by the indeterminate bar only.
             this.m_backgroundWorker = new ScanStorageBackgroundWorker();

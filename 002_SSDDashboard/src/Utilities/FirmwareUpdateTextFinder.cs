@@ -12,8 +12,8 @@ namespace SSDDashboard.Utilities
     {
         private const string TXT_HEADER_WARNING = "Firmware Update Warning";
 
-        private const string TXT_DESCRIPTION_1 = "Secure Erase is an unrecoverable operation that permanently deletes all data on the selected NORRANO SSD. This operation usually takes 1-2 minutes. Your system may appear to stop responding. Do not disconnect power until completed.";
-        private const string TXT_DESCRIPTION_2 = "Click Run to start Secure Erase, or click Cancel to abort the operation.";
+        private const string TXT_DESCRIPTION_1 = "Firmware Update replaces the firmware of the selected NORRANO SSD. Do not turn off the computer or remove the drive during the update.";
+        private const string TXT_DESCRIPTION_2 = "Click Start to run Firmware Update, or click Cancel to abort the operation.";
 
         private const string TXT_HEADER = "Firmware Update";
 
@@ -111,7 +111,7 @@ namespace SSDDashboard.Utilities
 
             MultiLanguageFinder.Read(currentWindow, "SSDDashboard/FirmwareUpdate/Header", out textHeaderTemp);
             if (string.IsNullOrEmpty(textHeaderTemp) == true || string.IsNullOrWhiteSpace(textHeaderTemp) == true)
-                textHeaderTemp = TXT_HEADER_WARNING;
+                textHeaderTemp = TXT_HEADER;
 
             MultiLanguageFinder.Read(currentWindow, "SSDDashboard/FirmwareUpdateWarning/DescriptionRestart", out textDescTemp);
             if (string.IsNullOrEmpty(textDescTemp) == true || string.IsNullOrWhiteSpace(textDescTemp) == true)

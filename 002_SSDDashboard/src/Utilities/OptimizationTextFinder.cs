@@ -109,7 +109,7 @@ namespace SSDDashboard.Utilities
 
             MultiLanguageFinder.Read(currentWindow, "SSDDashboard/Optimization/Header", out textHeaderTemp);
             if (string.IsNullOrEmpty(textHeaderTemp) == true || string.IsNullOrWhiteSpace(textHeaderTemp) == true)
-                textHeaderTemp = TXT_HEADER_WARNING;
+                textHeaderTemp = TXT_HEADER;
 
             // The success text is read from the OptimizationWarning branch, not from the
             // Optimization branch used for the header.

@@ -12,7 +12,7 @@ namespace SSDDashboard.Utilities
         private const string TXT_HEADER_WARNING = "Secure Erase Warning";
 
         private const string TXT_DESCRIPTION_1 = "Secure Erase is an unrecoverable operation that permanently deletes all data on the selected NORRANO SSD. This operation usually takes 1-2 minutes. Your system may appear to stop responding. Do not disconnect power until completed.";
-        private const string TXT_DESCRIPTION_2 = "Click Run to start Secure Erase, or click Cancel to abort the operation.";
+        private const string TXT_DESCRIPTION_2 = "Click Start to run Secure Erase, or click Cancel to abort the operation.";
 
         private const string TXT_HEADER = "Secure Erase";
         private const string TXT_CLOSE_DIALOG_DESCRIPTION = "Secure Erase completed successfully.";
@@ -125,7 +125,7 @@ namespace SSDDashboard.Utilities
 
             MultiLanguageFinder.Read(currentWindow, "SSDDashboard/SecureErase/Header", out textHeaderTemp);
             if (string.IsNullOrEmpty(textHeaderTemp) == true || string.IsNullOrWhiteSpace(textHeaderTemp) == true)
-                textHeaderTemp = TXT_HEADER_WARNING;
+                textHeaderTemp = TXT_HEADER;
 
             MultiLanguageFinder.Read(currentWindow, "SSDDashboard/SecureEraseWarning/SuccessDescription", out textDescTemp);
             if (string.IsNullOrEmpty(textDescTemp) == true || string.IsNullOrWhiteSpace(textDescTemp) == true)
@@ -170,7 +170,7 @@ namespace SSDDashboard.Utilities
 
             MultiLanguageFinder.Read(currentWindow, "SSDDashboard/SecureErase/Header", out textHeaderTemp);
             if (string.IsNullOrEmpty(textHeaderTemp) == true || string.IsNullOrWhiteSpace(textHeaderTemp) == true)
-                textHeaderTemp = TXT_HEADER_WARNING;
+                textHeaderTemp = TXT_HEADER;
 
             MultiLanguageFinder.Read(currentWindow, "SSDDashboard/SecureEraseWarning/DescriptionRestart", out textDescTemp);
             if (string.IsNullOrEmpty(textDescTemp) == true || string.IsNullOrWhiteSpace(textDescTemp) == true)
@@ -213,7 +213,7 @@ namespace SSDDashboard.Utilities
 
             MultiLanguageFinder.Read(currentWindow, "SSDDashboard/SecureErase/Header", out textHeaderTemp);
             if (string.IsNullOrEmpty(textHeaderTemp) == true || string.IsNullOrWhiteSpace(textHeaderTemp) == true)
-                textHeaderTemp = TXT_HEADER_WARNING;
+                textHeaderTemp = TXT_HEADER;
 
             MultiLanguageFinder.Read(currentWindow, "SSDDashboard/SecureEraseWarning/FailedDescription", out textDescTemp);
             if (string.IsNullOrEmpty(textDescTemp) == true || string.IsNullOrWhiteSpace(textDescTemp) == true)
