@@ -55,7 +55,7 @@ namespace SSDDashboard
         private Norrano.MultiLanguage.MultiLanguagePath m_cultureManager;
         private Norrano.SkinColor.GuiSkinInfo m_themeManager;
 
-        private List<GenericDiskDrive> m_diskDrivers;
+        private List<GenericDiskDrive> m_diskDrives;
         private SSDSummaryPanel m_ssdSummaryPanel;
         private SSDSmartPanel m_ssdSmartPanel;
         private SSDSecureErasePanel m_ssdSecureErasePanel;
@@ -81,7 +81,7 @@ namespace SSDDashboard
             // Initialize fields
             m_cultureManager = null;
             m_themeManager = null;
-            m_diskDrivers = null;
+            m_diskDrives = null;
             m_ssdSummaryPanel = null;
             m_ssdSmartPanel = null;
             m_ssdSecureErasePanel = null;
@@ -101,7 +101,7 @@ namespace SSDDashboard
             }
 
             // initialize storage status context service
-            m_diskDrivers = new List<GenericDiskDrive>();
+            m_diskDrives = new List<GenericDiskDrive>();
 
             // initialize event handles
             this.InitEventHandlers();
@@ -300,13 +300,13 @@ namespace SSDDashboard
                     this.m_ssdSummaryPanel = new SSDSummaryPanel();
                 }
 
-                // When m_diskDrivers is null the summary panel keeps whatever device it was last
+                // When m_diskDrives is null the summary panel keeps whatever device it was last
                 // initialized with.
-                if (this.m_diskDrivers != null)
+                if (this.m_diskDrives != null)
                 {
-                    if (this.m_diskDrivers.Count != 0 && selectedIndex < this.m_diskDrivers.Count)
+                    if (this.m_diskDrives.Count != 0 && selectedIndex < this.m_diskDrives.Count)
                     {
-                        this.m_ssdSummaryPanel.InitializeDevice(this.m_diskDrivers[selectedIndex]);
+                        this.m_ssdSummaryPanel.InitializeDevice(this.m_diskDrives[selectedIndex]);
                     }
                     else
                     {
@@ -349,7 +349,7 @@ namespace SSDDashboard
             selectedIndex = this.ucNavigationDiskDriveMenuBar.SelectedIndex;
             // These views need a real drive. A selection beyond the list, such as a stale index
             // after a rescan returned fewer drives, leaves the current content unchanged.
-            if (this.m_diskDrivers == null || this.m_diskDrivers.Count == 0 || selectedIndex >= this.m_diskDrivers.Count)
+            if (this.m_diskDrives == null || this.m_diskDrives.Count == 0 || selectedIndex >= this.m_diskDrives.Count)
             {
                 return;
             }
@@ -360,7 +360,7 @@ namespace SSDDashboard
                 {
                     this.m_ssdSmartPanel = new SSDSmartPanel();
                 }
-                this.m_ssdSmartPanel.InitializeDevice(this.m_diskDrivers[selectedIndex]);
+                this.m_ssdSmartPanel.InitializeDevice(this.m_diskDrives[selectedIndex]);
                 if (this.m_ssdSmartPanel.FlowDirection != userInterfaceFlowDirection)
                 {
                     this.m_ssdSmartPanel.FlowDirection = userInterfaceFlowDirection;
@@ -391,7 +391,7 @@ namespace SSDDashboard
             }
 
             selectedIndex = this.ucNavigationDiskDriveMenuBar.SelectedIndex;
-            if (this.m_diskDrivers == null || this.m_diskDrivers.Count == 0 || selectedIndex >= this.m_diskDrivers.Count)
+            if (this.m_diskDrives == null || this.m_diskDrives.Count == 0 || selectedIndex >= this.m_diskDrives.Count)
             {
                 return;
             }
@@ -407,7 +407,7 @@ namespace SSDDashboard
                     this.m_ssdSecureErasePanel.DoWorkCompleted += this.SSDSecureErasePanel_DoWorkCompleted;
                 }
 
-                this.m_ssdSecureErasePanel.InitializeDevice(this.m_diskDrivers[selectedIndex]);
+                this.m_ssdSecureErasePanel.InitializeDevice(this.m_diskDrives[selectedIndex]);
                 if (this.m_ssdSecureErasePanel.FlowDirection != userInterfaceFlowDirection)
                 {
                     this.m_ssdSecureErasePanel.FlowDirection = userInterfaceFlowDirection;
@@ -455,7 +455,7 @@ namespace SSDDashboard
             }
 
             selectedIndex = this.ucNavigationDiskDriveMenuBar.SelectedIndex;
-            if (this.m_diskDrivers == null || this.m_diskDrivers.Count == 0 || selectedIndex >= this.m_diskDrivers.Count)
+            if (this.m_diskDrives == null || this.m_diskDrives.Count == 0 || selectedIndex >= this.m_diskDrives.Count)
             {
                 return;
             }
@@ -469,7 +469,7 @@ namespace SSDDashboard
                     this.m_ssdOptimizationPanel.DoWorkCompleted += this.SSDSecureErasePanel_DoWorkCompleted;
                 }
 
-                this.m_ssdOptimizationPanel.InitializeDevice(this.m_diskDrivers[selectedIndex]);
+                this.m_ssdOptimizationPanel.InitializeDevice(this.m_diskDrives[selectedIndex]);
                 if (this.m_ssdOptimizationPanel.FlowDirection != userInterfaceFlowDirection)
                 {
                     this.m_ssdOptimizationPanel.FlowDirection = userInterfaceFlowDirection;
@@ -500,7 +500,7 @@ namespace SSDDashboard
             }
 
             selectedIndex = this.ucNavigationDiskDriveMenuBar.SelectedIndex;
-            if (this.m_diskDrivers == null || this.m_diskDrivers.Count == 0 || selectedIndex >= this.m_diskDrivers.Count)
+            if (this.m_diskDrives == null || this.m_diskDrives.Count == 0 || selectedIndex >= this.m_diskDrives.Count)
             {
                 return;
             }
@@ -514,7 +514,7 @@ namespace SSDDashboard
                     this.m_ssdFirmwareUpdatePanel.DoWorkCompleted += this.SSDSecureErasePanel_DoWorkCompleted;
                 }
 
-                this.m_ssdFirmwareUpdatePanel.InitializeDevice(this.m_diskDrivers[selectedIndex]);
+                this.m_ssdFirmwareUpdatePanel.InitializeDevice(this.m_diskDrives[selectedIndex]);
                 if (this.m_ssdFirmwareUpdatePanel.FlowDirection != userInterfaceFlowDirection)
                 {
                     this.m_ssdFirmwareUpdatePanel.FlowDirection = userInterfaceFlowDirection;
@@ -736,17 +736,17 @@ namespace SSDDashboard
             }
 
             // The old list is cleared even when the new scan returned no drives. In that case
-            // m_diskDrivers stays as the emptied list and the menu is refreshed with no entries.
-            if (m_diskDrivers.Count > 0)
+            // m_diskDrives stays as the emptied list and the menu is refreshed with no entries.
+            if (m_diskDrives.Count > 0)
             {
-                m_diskDrivers.Clear();
+                m_diskDrives.Clear();
             }
 
             if (driveList.Count > 0)
             {
                 // Drives are sorted by physical address so the menu order, and therefore the index
                 // mapping, is stable between scans.
-                m_diskDrivers = driveList.OrderBy(o => o.IdentifyDeviceData.PhysicalAddress).ToList();
+                m_diskDrives = driveList.OrderBy(o => o.IdentifyDeviceData.PhysicalAddress).ToList();
             }
 
             // The menu refresh is deferred by one second through a one-shot timer rather than done
@@ -762,33 +762,33 @@ namespace SSDDashboard
         {
             DispatcherTimer refreshSSDNavigatorDispatcherTimer = new DispatcherTimer();
             refreshSSDNavigatorDispatcherTimer.Tick += this.RefreshSSDNavigatorDispatcherTimer_Tick;
-            refreshSSDNavigatorDispatcherTimer.Interval = TimeSpan.FromMilliseconds(1000);
+            refreshSSDNavigatorDispatcherTimer.Interval = TimeSpan.FromMilliseconds(VAL_CHANGE_SCENE_WAIT_TIME);
             refreshSSDNavigatorDispatcherTimer.Start();
         }
 
         private void RefreshSSDNavigatorDispatcherTimer_Tick(object sender, EventArgs e)
         {
-            DispatcherTimer mySender = null;
+            DispatcherTimer dispatcherTimer = null;
 
             List<CommonIdentifyData> cloneData = null;
 
-            mySender = sender as DispatcherTimer;
-            if (mySender == null)
+            dispatcherTimer = sender as DispatcherTimer;
+            if (dispatcherTimer == null)
             {
                 return;
             }
 
             // The timer is stopped on its first tick so the refresh runs once per scan.
-            mySender.Stop();
+            dispatcherTimer.Stop();
 
             cloneData = new List<CommonIdentifyData>();
-            if (this.m_diskDrivers != null || this.m_diskDrivers.Count > 0)
+            if (this.m_diskDrives != null || this.m_diskDrives.Count > 0)
             {
-                for (int idx = 0; idx < this.m_diskDrivers.Count; idx++)
+                for (int idx = 0; idx < this.m_diskDrives.Count; idx++)
                 {
                     // The menu receives clones of the identify data, so changes the menu makes do
                     // not reach the drive objects held here.
-                    cloneData.Add((CommonIdentifyData)this.m_diskDrivers[idx].IdentifyDeviceData.Clone());
+                    cloneData.Add((CommonIdentifyData)this.m_diskDrives[idx].IdentifyDeviceData.Clone());
                 }
             }
             this.ucNavigationDiskDriveMenuBar.InitializeDeviceInfo(cloneData);
@@ -821,27 +821,27 @@ namespace SSDDashboard
             // A negative selection means no drive is selected, and one beyond the list is a stale
             // index from before a rescan whose menu refresh is still pending. The feature menu is
             // reset to QuickView and no panel is loaded.
-            if (userEventArgs.NewSelection < 0 || userEventArgs.NewSelection >= this.m_diskDrivers.Count)
+            if (userEventArgs.NewSelection < 0 || userEventArgs.NewSelection >= this.m_diskDrives.Count)
             {
                 this.ucNavigationFeatureMenuBar.FeatureFlag = StorageControllerFeatureTypes.QuickView;
                 this.ucNavigationFeatureMenuBar.FeatureSelection = StorageControllerFeatureTypes.QuickView;
                 return;
             }
 
-            // NewSelection is used as an index into m_diskDrivers. The menu bar is filled from
+            // NewSelection is used as an index into m_diskDrives. The menu bar is filled from
             // clones of this list in the same order, so its indices line up with the list's
             // indices.
-            newFeatureFlag = this.m_diskDrivers[userEventArgs.NewSelection].IdentifyDeviceData.FeatureFlag;
+            newFeatureFlag = this.m_diskDrives[userEventArgs.NewSelection].IdentifyDeviceData.FeatureFlag;
 
             // Firmware update is only offered when a newer firmware file exists for the drive.
             // Otherwise the UpdateFirmware bit is masked out of the flags handed to the feature
             // menu. For example, QuickView|Smart|UpdateFirmware becomes QuickView|Smart.
-            hasLatestExist = SSDDashboard.Utilities.FirmwareBinaryFileFinder.IsLatestExist(this.m_diskDrivers[userEventArgs.NewSelection]);
+            hasLatestExist = SSDDashboard.Utilities.FirmwareBinaryFileFinder.IsLatestExist(this.m_diskDrives[userEventArgs.NewSelection]);
             if (!hasLatestExist)
             {
                 if (newFeatureFlag.HasFlag(StorageControllerFeatureTypes.UpdateFirmware))
                 {
-                    newFeatureFlag = this.m_diskDrivers[userEventArgs.NewSelection].IdentifyDeviceData.FeatureFlag & ~StorageControllerFeatureTypes.UpdateFirmware;
+                    newFeatureFlag = this.m_diskDrives[userEventArgs.NewSelection].IdentifyDeviceData.FeatureFlag & ~StorageControllerFeatureTypes.UpdateFirmware;
                 }
             }
 
@@ -1203,7 +1203,7 @@ namespace SSDDashboard
         {
         }
 
-        private void ChangeUserControl(AppThemeTypes newAAppThemeType)
+        private void ChangeUserControl(AppThemeTypes newAppThemeType)
         {
         }
 
@@ -1401,7 +1401,7 @@ namespace SSDDashboard
             bool isReady = false;
             string isoLanguageName = string.Empty;
 
-            this.RetrieveTwoLetterISOLanguageName(out isoLanguageName);
+            this.RetrieveThreeLetterISOLanguageName(out isoLanguageName);
             MultiLanguageResource multiLanguageResource = new MultiLanguageResource(this, "languageXmlDataProvider", STR_LANGUAGE_FILE_NAME);
             isReady = multiLanguageResource.LoadResource(isoLanguageName, true);
             if (!isReady)
@@ -1412,24 +1412,24 @@ namespace SSDDashboard
         }
 
         /// <summary>
-        /// Retrieve two letters ISO language name.
+        /// Retrieve three letters ISO language name.
         /// </summary>
-        /// <param name="pTwoLetterLanguageName">Two letters ISO language name.</param>
-        private void RetrieveTwoLetterISOLanguageName(out string pTwoLetterLanguageName)
+        /// <param name="pThreeLetterLanguageName">Three letters ISO language name.</param>
+        private void RetrieveThreeLetterISOLanguageName(out string pThreeLetterLanguageName)
         {
             string isoLanguageName = string.Empty;
 
-            pTwoLetterLanguageName = "eng";
+            pThreeLetterLanguageName = "eng";
             if (m_cultureManager != null && m_cultureManager.IsExist())
             {
                 m_cultureManager.GetLanguage(out isoLanguageName);
             }
             else
             {
-                isoLanguageName = CultureInfoLanguage.GetTwoLetterISOLanguageName();
+                isoLanguageName = CultureInfoLanguage.GetThreeLetterISOLanguageName();
             }
 
-            pTwoLetterLanguageName = isoLanguageName;
+            pThreeLetterLanguageName = isoLanguageName;
             // return language value
 
             return;
@@ -1447,7 +1447,7 @@ namespace SSDDashboard
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new System.Action(() =>
                 {
                     this.LoadLanguageResource();
-                    this.HandleLanguageChnaged4DisplayFeatureFrame();
+                    this.HandleLanguageChanged4DisplayFeatureFrame();
 
                 }));
                 this.Dispatcher.Invoke(new AppLanguageChangedEventHandler(ChangeUserControl), e.LanguageCode);
@@ -1490,13 +1490,13 @@ namespace SSDDashboard
         /// <param name="pCurrentFlowDirection">Specify to receive the retrieved flow direction.</param>
         private void RetrieveFlowDirection(out FlowDirection pCurrentFlowDirection)
         {
-            string twoLetterLanguageName = string.Empty;
+            string threeLetterLanguageName = string.Empty;
 
             pCurrentFlowDirection = FlowDirection.LeftToRight;
-            RetrieveTwoLetterISOLanguageName(out twoLetterLanguageName);
-            if (m_cultureManager != null && m_cultureManager.IsSupport(twoLetterLanguageName))
+            RetrieveThreeLetterISOLanguageName(out threeLetterLanguageName);
+            if (m_cultureManager != null && m_cultureManager.IsSupport(threeLetterLanguageName))
             {
-                if (m_cultureManager.IsFlowDirectionRightToLeft(twoLetterLanguageName))
+                if (m_cultureManager.IsFlowDirectionRightToLeft(threeLetterLanguageName))
                 {
                     pCurrentFlowDirection = FlowDirection.RightToLeft;
                 }
@@ -1510,24 +1510,24 @@ namespace SSDDashboard
         /// <summary>
         /// Handle display feature language changed
         /// </summary>
-        private void HandleLanguageChnaged4DisplayFeatureFrame()
+        private void HandleLanguageChanged4DisplayFeatureFrame()
         {
-            string twoLetterLanguageName = string.Empty;
+            string threeLetterLanguageName = string.Empty;
 
-            this.RetrieveTwoLetterISOLanguageName(out twoLetterLanguageName);
-            if (string.IsNullOrEmpty(twoLetterLanguageName) || string.IsNullOrWhiteSpace(twoLetterLanguageName))
+            this.RetrieveThreeLetterISOLanguageName(out threeLetterLanguageName);
+            if (string.IsNullOrEmpty(threeLetterLanguageName) || string.IsNullOrWhiteSpace(threeLetterLanguageName))
             {
                 return;
             }
 
-            this.HandleLanguageChnaged4DisplayFeatureFrame(twoLetterLanguageName);
+            this.HandleLanguageChanged4DisplayFeatureFrame(threeLetterLanguageName);
         }
 
         /// <summary>
         /// Handle search language changed
         /// </summary>
         /// <param name="languageAbbreviation">Language abbreviation.</param>
-        private void HandleLanguageChnaged4DisplayFeatureFrame(string languageAbbreviation)
+        private void HandleLanguageChanged4DisplayFeatureFrame(string languageAbbreviation)
         {
             UserControl displayFeatureUserControl = null;
 

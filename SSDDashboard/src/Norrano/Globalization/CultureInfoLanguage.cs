@@ -8,7 +8,7 @@ namespace Norrano.Globalization
         /// The language of the user interface's culture, as the language folders name it: an ISO
         /// 639-2 code such as "deu".
         /// </summary>
-        public static string GetTwoLetterISOLanguageName()
+        public static string GetThreeLetterISOLanguageName()
         {
             return CultureInfo.CurrentUICulture.ThreeLetterISOLanguageName;
         }

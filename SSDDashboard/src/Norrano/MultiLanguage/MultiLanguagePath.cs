@@ -71,7 +71,7 @@ namespace Norrano.MultiLanguage
 
             if (string.IsNullOrEmpty(languageCode))
             {
-                languageCode = CultureInfoLanguage.GetTwoLetterISOLanguageName();
+                languageCode = CultureInfoLanguage.GetThreeLetterISOLanguageName();
             }
         }
 
