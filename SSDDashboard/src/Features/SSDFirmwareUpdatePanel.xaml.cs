@@ -23,9 +23,9 @@ namespace SSDDashboard.Features
     public partial class SSDFirmwareUpdatePanel
     {
         /// <summary>
-        /// SSD firmware update provider
+        /// The SSD to update
         /// </summary>
-        private GenericDiskDrive m_diskDriveManager;
+        private GenericDiskDrive m_diskDrive;
 
         /// <summary>
         /// Constructor
@@ -65,24 +65,24 @@ namespace SSDDashboard.Features
             remove { this.RemoveHandler(DoWorkCompletedEvent, value); }
         }
 
-        public static readonly DependencyProperty NewFirmwareBinaryRevisiondProperty = DependencyProperty.Register("NewFirmwareBinaryRevision", typeof(string), typeof(SSDFirmwareUpdatePanel), new UIPropertyMetadata(string.Empty));
+        public static readonly DependencyProperty NewFirmwareBinaryRevisionProperty = DependencyProperty.Register("NewFirmwareBinaryRevision", typeof(string), typeof(SSDFirmwareUpdatePanel), new UIPropertyMetadata(string.Empty));
         /// <summary>
         /// New firmware version
         /// </summary>
         public string NewFirmwareBinaryRevision
         {
-            get { return (string)GetValue(NewFirmwareBinaryRevisiondProperty); }
-            private set { SetValue(NewFirmwareBinaryRevisiondProperty, value); }
+            get { return (string)GetValue(NewFirmwareBinaryRevisionProperty); }
+            private set { SetValue(NewFirmwareBinaryRevisionProperty, value); }
         }
 
-        public static readonly DependencyProperty NewFirmwareBinaryFilePathdProperty = DependencyProperty.Register("NewFirmwareBinaryFilePath", typeof(string), typeof(SSDFirmwareUpdatePanel), new UIPropertyMetadata(string.Empty));
+        public static readonly DependencyProperty NewFirmwareBinaryFilePathProperty = DependencyProperty.Register("NewFirmwareBinaryFilePath", typeof(string), typeof(SSDFirmwareUpdatePanel), new UIPropertyMetadata(string.Empty));
         /// <summary>
         /// New firmware binary file path
         /// </summary>
         public string NewFirmwareBinaryFilePath
         {
-            get { return (string)GetValue(NewFirmwareBinaryFilePathdProperty); }
-            private set { SetValue(NewFirmwareBinaryFilePathdProperty, value); }
+            get { return (string)GetValue(NewFirmwareBinaryFilePathProperty); }
+            private set { SetValue(NewFirmwareBinaryFilePathProperty, value); }
         }
 
         #region Public Method
@@ -110,9 +110,9 @@ namespace SSDDashboard.Features
                 return bRet;
 
             // show information
-            m_diskDriveManager = targetDiskDrive;
+            m_diskDrive = targetDiskDrive;
             // From here the drive is kept even when no newer binary is found, because the dialogs
-            // use m_diskDriveManager.IdentifyDeviceData later.
+            // use m_diskDrive.IdentifyDeviceData later.
             bRet = true;
 
             // init firmware binary file info
@@ -227,9 +227,9 @@ namespace SSDDashboard.Features
             // into the dialog.
             if (firmwareUpdateWarningDialog.FlowDirection != this.FlowDirection)
                 firmwareUpdateWarningDialog.FlowDirection = this.FlowDirection;
-            // m_diskDriveManager is used without a null check; the Update button is enabled only
+            // m_diskDrive is used without a null check; the Update button is enabled only
             // after InitializeDevice has set it.
-            firmwareUpdateWarningDialog.InitializeInformation(m_diskDriveManager.IdentifyDeviceData, newFirmwareBinaryRevision);
+            firmwareUpdateWarningDialog.InitializeInformation(m_diskDrive.IdentifyDeviceData, newFirmwareBinaryRevision);
 
             // register event handler
             firmwareUpdateWarningDialog.RunButtonClick += new RoutedEventHandler(FirmwareUpdateWarningDialog_RunButtonClick);
@@ -306,7 +306,7 @@ namespace SSDDashboard.Features
         private void StartFirmwareUpdateBackgroundWorker(string newFirmwareBinaryFilePath)
         {
             // check need to process or not
-            if (null == m_diskDriveManager)
+            if (null == m_diskDrive)
                 return;
 
             // raise event to notify client to lock function ui area
@@ -322,7 +322,7 @@ namespace SSDDashboard.Features
             backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(Worker_RunWorkerCompleted);
             // The drive object goes to the worker as its argument; the binary path goes through
             // the property set above.
-            backgroundWorker.RunWorkerAsync(m_diskDriveManager);
+            backgroundWorker.RunWorkerAsync(m_diskDrive);
         }
 
         /// <summary>
@@ -334,7 +334,7 @@ namespace SSDDashboard.Features
         {
             // The completion handler runs after the worker ends; it must unlock the UI before any
             // dialog appears.
-            string reuslt = string.Empty;
+            string title = string.Empty;
             string reboot = string.Empty;
             string countDownMessage = string.Empty;
             string btn = string.Empty;
@@ -358,8 +358,8 @@ namespace SSDDashboard.Features
             if (false == e.Cancelled)
             {
                 // The restart countdown is offered only on success; on cancel nothing is shown.
-                FirmwareUpdateTextFinder.ReadDialogText(this, ShowTextTypes.Close, out reuslt, out reboot, out countDownMessage, out btn);
-                ShowRebootMessageDialog(reuslt, reboot, countDownMessage, btn);
+                FirmwareUpdateTextFinder.ReadDialogText(this, ShowTextTypes.Close, out title, out reboot, out countDownMessage, out btn);
+                ShowRebootMessageDialog(title, reboot, countDownMessage, btn);
             }
         }
 
@@ -409,7 +409,7 @@ namespace SSDDashboard.Features
         {
             // The countdown length is 10 seconds and the loop below counts the same 10.
             string dialogMessage = string.Empty;
-            string tmpTxt = string.Empty;
+            string messageFormat = string.Empty;
             double totalInterval = 10;
 
             // check message
@@ -424,10 +424,10 @@ namespace SSDDashboard.Features
                 return;
 
             // create display message
-            tmpTxt = string.Format("{0}{1}{2}", rebootMessage, Environment.NewLine, countDownMessage);
+            messageFormat = string.Format("{0}{1}{2}", rebootMessage, Environment.NewLine, countDownMessage);
             // The first message shows TimeSpan's default form, e.g. 00:00:10; later ones use
             // hh:mm:ss.
-            dialogMessage = string.Format(tmpTxt, TimeSpan.FromSeconds(totalInterval));
+            dialogMessage = string.Format(messageFormat, TimeSpan.FromSeconds(totalInterval));
 
             // create settings
             MetroDialogSettings dialogSettings = new MetroDialogSettings();
@@ -442,16 +442,16 @@ namespace SSDDashboard.Features
             double i = 0;
             // This loop runs for i = 0 to 10, 11 ticks; progress is i/10, going 0.0, 0.1 up to
             // 1.0, and the time left goes from 10 down to 0 seconds.
-            while (i <= 10.0)
+            while (i <= totalInterval)
             {
                 // update progress bar
-                double a = (i / 100.0) * 10;
-                controller.SetProgress(a);
+                double progress = (i / 100.0) * 10;
+                controller.SetProgress(progress);
 
                 // update info message
-                double rt = totalInterval - i;
+                double remainingSeconds = totalInterval - i;
                 // For example, i = 3 shows 00:00:07.
-                dialogMessage = string.Format(tmpTxt, TimeSpan.FromSeconds(rt).ToString(@"hh\:mm\:ss"));
+                dialogMessage = string.Format(messageFormat, TimeSpan.FromSeconds(remainingSeconds).ToString(@"hh\:mm\:ss"));
                 controller.SetMessage(dialogMessage);
 
                 // check user cancel

@@ -19,9 +19,9 @@ namespace SSDDashboard.Features
     public partial class SSDOptimizationPanel
     {
         /// <summary>
-        /// SSD optimization provider
+        /// The SSD to optimize
         /// </summary>
-        private GenericDiskDrive m_diskDriveManager;
+        private GenericDiskDrive m_diskDrive;
 
         /// <summary>
         /// One worker is kept for the panel's lifetime, so Cancel can reach the running instance
@@ -74,7 +74,7 @@ namespace SSDDashboard.Features
                 return bRet;
 
             // show information
-            m_diskDriveManager = targetDiskDrive;
+            m_diskDrive = targetDiskDrive;
             // The drive is stored before the feature check, so the worker can use it later.
             bRet = true;
 
@@ -196,13 +196,13 @@ namespace SSDDashboard.Features
             DummyFileConfig pConfig = null;
 
             // check need to process or not
-            if (null == m_diskDriveManager)
+            if (null == m_diskDrive)
                 return;
 
             // The list is filled by the drive; with no logical drive pConfig stays null and the
             // worker still gets started with that null.
             pLogicalPaths = new List<string>();
-            m_diskDriveManager.GetLogicalDrives(ref pLogicalPaths);
+            m_diskDrive.GetLogicalDrives(ref pLogicalPaths);
             if (pLogicalPaths.Count > 0)
             {
                 pConfig = new DummyFileConfig();
@@ -257,7 +257,7 @@ namespace SSDDashboard.Features
         /// <param name="e">Event arguments</param>
         private void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            string reuslt = string.Empty;
+            string title = string.Empty;
             string reboot = string.Empty;
             string countDownMessage = string.Empty;
             string btn = string.Empty;
@@ -282,8 +282,8 @@ namespace SSDDashboard.Features
             {
                 // The completion text and countdown appear only on success; a user cancel shows
                 // nothing.
-                OptimizationTextFinder.ReadDialogText(this, ShowTextTypes.Close, out reuslt, out reboot, out countDownMessage, out btn);
-                ShowRebootMessageDialog(reuslt, reboot, countDownMessage, btn);
+                OptimizationTextFinder.ReadDialogText(this, ShowTextTypes.Close, out title, out reboot, out countDownMessage, out btn);
+                ShowRebootMessageDialog(title, reboot, countDownMessage, btn);
             }
         }
 
@@ -333,7 +333,7 @@ namespace SSDDashboard.Features
             // The countdown is 10 seconds; unlike the firmware panel, this one only closes the
             // dialog at the end and does not restart.
             string dialogMessage = string.Empty;
-            string tmpTxt = string.Empty;
+            string messageFormat = string.Empty;
             double totalInterval = 10;
 
             // check message
@@ -348,8 +348,8 @@ namespace SSDDashboard.Features
                 return;
 
             // create display message
-            tmpTxt = string.Format("{0}{1}{2}", rebootMessage, Environment.NewLine, countDownMessage);
-            dialogMessage = string.Format(tmpTxt, TimeSpan.FromSeconds(totalInterval));
+            messageFormat = string.Format("{0}{1}{2}", rebootMessage, Environment.NewLine, countDownMessage);
+            dialogMessage = string.Format(messageFormat, TimeSpan.FromSeconds(totalInterval));
 
             // create settings
             MetroDialogSettings dialogSettings = new MetroDialogSettings();
@@ -364,15 +364,15 @@ namespace SSDDashboard.Features
             double i = 0;
             // The loop runs 11 ticks, i = 0 to 10; progress goes 0.0 to 1.0 in steps of 0.1 and
             // the time left goes from 10 down to 0 seconds.
-            while (i <= 10.0)
+            while (i <= totalInterval)
             {
                 // update progress bar
-                double a = (i / 100.0) * 10;
-                controller.SetProgress(a);
+                double progress = (i / 100.0) * 10;
+                controller.SetProgress(progress);
 
                 // update info message
-                double rt = totalInterval - i;
-                dialogMessage = string.Format(tmpTxt, TimeSpan.FromSeconds(rt).ToString(@"hh\:mm\:ss"));
+                double remainingSeconds = totalInterval - i;
+                dialogMessage = string.Format(messageFormat, TimeSpan.FromSeconds(remainingSeconds).ToString(@"hh\:mm\:ss"));
                 controller.SetMessage(dialogMessage);
 
                 // check user cancel

@@ -29,7 +29,7 @@ namespace SSDDashboard.Features
         /// Set only by InitializeDevice with a non-null drive; StartSecureEraseBackgroundWorker
         /// does nothing while it is still null.
         /// </summary>
-        private GenericDiskDrive m_diskDriveManager;
+        private GenericDiskDrive m_diskDrive;
 
         #endregion
 
@@ -86,7 +86,7 @@ namespace SSDDashboard.Features
                 return bResult;
             }
 
-            this.m_diskDriveManager = targetDiskDrive;
+            this.m_diskDrive = targetDiskDrive;
 
             bResult = true;
 
@@ -119,7 +119,7 @@ namespace SSDDashboard.Features
 
             // A drive without the Activaied feature flag is also marked as the operating system
             // disk, the same as the real system drive.
-            if (((this.m_diskDriveManager.IdentifyDeviceData.FeatureFlag) & StorageControllerFeatureTypes.Activaied) != StorageControllerFeatureTypes.Activaied)
+            if (((this.m_diskDrive.IdentifyDeviceData.FeatureFlag) & StorageControllerFeatureTypes.Activaied) != StorageControllerFeatureTypes.Activaied)
             {
                 if (this.ucDiskDriveSecureErasePanel.IsOperatingSystemDisk == false)
                 {
@@ -133,14 +133,14 @@ namespace SSDDashboard.Features
 
         protected void RaiseDoWorkBeginingEvent()
         {
-            RoutedEventArgs rise = new RoutedEventArgs(SSDSecureErasePanel.DoWorkBeginingEvent);
-            this.RaiseEvent(rise);
+            RoutedEventArgs routedEventArgs = new RoutedEventArgs(SSDSecureErasePanel.DoWorkBeginingEvent);
+            this.RaiseEvent(routedEventArgs);
         }
 
         protected void RaiseDoWorkCompletedEvent()
         {
-            RoutedEventArgs rise = new RoutedEventArgs(SSDSecureErasePanel.DoWorkCompletedEvent);
-            this.RaiseEvent(rise);
+            RoutedEventArgs routedEventArgs = new RoutedEventArgs(SSDSecureErasePanel.DoWorkCompletedEvent);
+            this.RaiseEvent(routedEventArgs);
         }
 
         private void ucDiskDriveSecureErasePanel_EraseButtonClick(object sender, RoutedEventArgs e)
@@ -238,7 +238,7 @@ namespace SSDDashboard.Features
 
         private void StartSecureEraseBackgroundWorker()
         {
-            if (this.m_diskDriveManager == null)
+            if (this.m_diskDrive == null)
             {
                 return;
             }
@@ -247,7 +247,7 @@ namespace SSDDashboard.Features
 
             var worker = new Norrano.ComputerSystemHardware.Storage.FileSystem.SecureEraseBackgroundWorker();
             worker.RunWorkerCompleted += Worker_RunWorkerCompleted;
-            worker.RunWorkerAsync(this.m_diskDriveManager);
+            worker.RunWorkerAsync(this.m_diskDrive);
         }
 
         /// <summary>
@@ -324,7 +324,7 @@ namespace SSDDashboard.Features
             }
 
             dialogMessage = string.Format("{0}", errorMessage);
-            var result = await DialogManager.ShowMessageAsync(parentWindow, dialogTitle, dialogMessage, MessageDialogStyle.AffirmativeAndNegative, settings);
+            await DialogManager.ShowMessageAsync(parentWindow, dialogTitle, dialogMessage, MessageDialogStyle.AffirmativeAndNegative, settings);
         }
 
         /// <summary>
@@ -334,7 +334,7 @@ namespace SSDDashboard.Features
         private async void ShowRebootMessageDialog(string title, string rebootMessage, string countDownMessage, string buttonText)
         {
             string dialogMessage = string.Empty;
-            string tmpTxt = string.Empty;
+            string messageFormat = string.Empty;
             double totalInterval = 10;
 
             if (string.IsNullOrEmpty(rebootMessage) || string.IsNullOrWhiteSpace(rebootMessage))
@@ -355,10 +355,10 @@ namespace SSDDashboard.Features
 
             // The joined text is itself used as a format string, so {0} in either part receives
             // the remaining time and stray braces would make string.Format throw.
-            tmpTxt = string.Format("{0}{1}{2}", rebootMessage, System.Environment.NewLine, countDownMessage);
+            messageFormat = string.Format("{0}{1}{2}", rebootMessage, System.Environment.NewLine, countDownMessage);
             // The first message receives the whole TimeSpan (00:00:10); the loop later formats it
             // as hh:mm:ss.
-            dialogMessage = string.Format(tmpTxt, TimeSpan.FromSeconds(totalInterval));
+            dialogMessage = string.Format(messageFormat, TimeSpan.FromSeconds(totalInterval));
 
             // Creates the settings.
             MetroDialogSettings settings = new MetroDialogSettings()
@@ -372,15 +372,15 @@ namespace SSDDashboard.Features
 
             double i = 0;
             // Runs 11 passes, i = 0 to 10, about one second apart, counting down from 10 s to 0 s.
-            while (i <= 10)
+            while (i <= totalInterval)
             {
                 // i / 100 * 10 equals i / 10, so progress runs from 0.0 to 1.0; for example i = 5
                 // gives 0.5.
-                double pcg = i / 100 * 10;
-                controller.SetProgress(pcg);
+                double progress = i / 100 * 10;
+                controller.SetProgress(progress);
 
-                double rootCount = totalInterval - i;
-                dialogMessage = string.Format(tmpTxt, TimeSpan.FromSeconds(rootCount).ToString(@"hh\:mm\:ss"));
+                double remainingSeconds = totalInterval - i;
+                dialogMessage = string.Format(messageFormat, TimeSpan.FromSeconds(remainingSeconds).ToString(@"hh\:mm\:ss"));
                 controller.SetMessage(dialogMessage);
 
                 // Cancel is checked after the message update, so a cancelled dialog still shows

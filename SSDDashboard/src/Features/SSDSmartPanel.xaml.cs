@@ -22,7 +22,7 @@ namespace SSDDashboard.Features
         #region Field(s)
 
         // To hold user selected DiskDrive object completely.
-        private GenericDiskDrive m_diskDriveManager;
+        private GenericDiskDrive m_diskDrive;
 
         #endregion
 
@@ -45,7 +45,7 @@ namespace SSDDashboard.Features
                 return bResult;
             }
 
-            if (this.m_diskDriveManager != null && this.m_diskDriveManager.Equals(targetDiskDrive))
+            if (this.m_diskDrive != null && this.m_diskDrive.Equals(targetDiskDrive))
             {
                 // The same target, No need more UI init.
                 bResult = true;
@@ -53,15 +53,15 @@ namespace SSDDashboard.Features
             }
 
             // Starting UI refresh.
-            this.m_diskDriveManager = targetDiskDrive;
+            this.m_diskDrive = targetDiskDrive;
             bResult = true;
 
             smartRawDatas = new List<SmartAttribute>();
             // A failed read is tried once more; the second result is not checked, and whatever the
             // list then holds is shown.
-            if (!this.m_diskDriveManager.ReadSmart(ref smartRawDatas))
+            if (!this.m_diskDrive.ReadSmart(ref smartRawDatas))
             {
-                this.m_diskDriveManager.ReadSmart(ref smartRawDatas);
+                this.m_diskDrive.ReadSmart(ref smartRawDatas);
             }
 
             // Pass the SMART list to draw the list view.

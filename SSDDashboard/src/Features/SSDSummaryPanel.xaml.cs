@@ -29,10 +29,10 @@ namespace SSDDashboard.Features
 
         #region Field(s)
 
-        private GenericDiskDrive m_diskDriveManager;
+        private GenericDiskDrive m_diskDrive;
         private System.Windows.Threading.DispatcherTimer m_hardwareMonitorDispatcherTimer;
         /// <summary>
-        /// Guards m_diskDriveManager between InitializeDevice and the refresh tick.
+        /// Guards m_diskDrive between InitializeDevice and the refresh tick.
         /// </summary>
         private Object m_diskDriveObjectLocker;
 
@@ -58,7 +58,7 @@ namespace SSDDashboard.Features
         {
             InitializeComponent();
 
-            this.m_diskDriveManager = null;
+            this.m_diskDrive = null;
             this.m_hardwareMonitorDispatcherTimer = null;
             this.m_diskDriveObjectLocker = new Object();
             this.HasLoaded = false;
@@ -95,24 +95,24 @@ namespace SSDDashboard.Features
                 return bResult;
             }
 
-            if (this.m_diskDriveManager != null && this.m_diskDriveManager.Equals(targetDiskDrive))
+            if (this.m_diskDrive != null && this.m_diskDrive.Equals(targetDiskDrive))
             {
                 // The same target, No need more UI init.
                 bResult = true;
                 return bResult;
             }
 
-            //Lock this.m_diskDriveManager, start
+            //Lock this.m_diskDrive, start
             lock (this.m_diskDriveObjectLocker)
             {
                 // Starting UI refresh.
-                this.m_diskDriveManager = targetDiskDrive;
+                this.m_diskDrive = targetDiskDrive;
                 bResult = true;
 
                 logicalDrives = new List<string>();
-                this.m_diskDriveManager.GetLogicalDrives(ref logicalDrives);
+                this.m_diskDrive.GetLogicalDrives(ref logicalDrives);
 
-                this.ucDiskDriveSummaryPanel.InitializeDiskSummary(this.m_diskDriveManager.IdentifyDeviceData, logicalDrives);
+                this.ucDiskDriveSummaryPanel.InitializeDiskSummary(this.m_diskDrive.IdentifyDeviceData, logicalDrives);
 
                 smartAttrs = new List<SmartAttribute>();
                 targetDiskDrive.ReadSmart(ref smartAttrs);
@@ -165,15 +165,15 @@ namespace SSDDashboard.Features
                     this.ucDiskDriveSummaryPanel.SmartAverageEraseCountVisibility = (targetDiskDrive.BusInterface == StorageBusInterfaceTypes.Gigastorage) ? Visibility.Visible : Visibility.Collapsed;
                 }
 
-                this.ucDiskDriveSummaryPanel.InitializeFeatureSummary(this.m_diskDriveManager.IdentifyDeviceData);
+                this.ucDiskDriveSummaryPanel.InitializeFeatureSummary(this.m_diskDrive.IdentifyDeviceData);
 
                 this.RetrieveHealthStatusText(endurance, out healthText);
-                bHasTemperatureSensor = (this.m_diskDriveManager.TemperatureSensorCount > 0);
+                bHasTemperatureSensor = (this.m_diskDrive.TemperatureSensorCount > 0);
                 // Health text comes from endurance, which stays 0 when parsing fails.
                 this.ucDiskDriveSummaryPanel.InitializeHealthSummary(false, endurance, healthText, bHasTemperatureSensor);
 
                 temperature = 0;
-                if (SmartAttributeConverter.ParseTemperature(this.m_diskDriveManager.BusInterface, smartAttrs, ref temperature))
+                if (SmartAttributeConverter.ParseTemperature(this.m_diskDrive.BusInterface, smartAttrs, ref temperature))
                 {
                     this.ucDiskDriveSummaryPanel.TemperatureValue = temperature;
                 }
@@ -183,7 +183,7 @@ namespace SSDDashboard.Features
                 }
 
             }
-            //Lock this.m_diskDriveManager, end
+            //Lock this.m_diskDrive, end
 
             return bResult;
         }
@@ -203,7 +203,7 @@ namespace SSDDashboard.Features
 
             lock (this.m_diskDriveObjectLocker)
             {
-                this.m_diskDriveManager = null;
+                this.m_diskDrive = null;
             }
 
             newIdentify = new CommonIdentifyData();
@@ -281,7 +281,7 @@ namespace SSDDashboard.Features
             {
                 if (this.ucDiskDriveSummaryPanel.EstimatedLifetimeValue != enduranceValue)
                 {
-                    this.ucDiskDriveSummaryPanel.EstimatedLifetimeValue = (double)enduranceValue;
+                    this.ucDiskDriveSummaryPanel.EstimatedLifetimeValue = enduranceValue;
                 }
 
                 if (this.ucDiskDriveSummaryPanel.SmartEnduranceValue != enduranceValue)
@@ -310,11 +310,9 @@ namespace SSDDashboard.Features
         private void ShowPowerOnTimeValue(StorageBusInterfaceTypes sourceBusInterface, List<SmartAttribute> sourceSmartAttributes)
         {
             int smartPowerOnTime = 0;
-            int accumulatedPowerOnTime = 0;
 
-            if (SmartAttributeConverter.ParsePowerOnTime(sourceBusInterface, sourceSmartAttributes, out accumulatedPowerOnTime))
+            if (SmartAttributeConverter.ParsePowerOnTime(sourceBusInterface, sourceSmartAttributes, out smartPowerOnTime))
             {
-                smartPowerOnTime = Convert.ToInt32(accumulatedPowerOnTime);
                 if (this.ucDiskDriveSummaryPanel.SmartPowerOnTimeValue != smartPowerOnTime)
                 {
                     this.ucDiskDriveSummaryPanel.SmartPowerOnTimeValue = smartPowerOnTime;
@@ -419,36 +417,36 @@ namespace SSDDashboard.Features
 
             dispatcherTimer.Stop();
 
-            //Lock this.m_diskDriveManager, start
+            //Lock this.m_diskDrive, start
             lock (this.m_diskDriveObjectLocker)
             {
-                if (this.m_diskDriveManager == null)
+                if (this.m_diskDrive == null)
                 {
                     dispatcherTimer.Start();
                     return;
                 }
 
                 smartAttrs = new List<SmartAttribute>();
-                this.m_diskDriveManager.ReadSmart(ref smartAttrs);
+                this.m_diskDrive.ReadSmart(ref smartAttrs);
                 // An empty SMART read leaves all shown values unchanged.
                 if (smartAttrs.Count > 0)
                 {
                     // Temperature is refreshed only for drives that report at least one sensor.
-                    if (this.m_diskDriveManager.TemperatureSensorCount > 0)
+                    if (this.m_diskDrive.TemperatureSensorCount > 0)
                     {
-                        this.ShowTemperatureValue(this.m_diskDriveManager.BusInterface, smartAttrs);
+                        this.ShowTemperatureValue(this.m_diskDrive.BusInterface, smartAttrs);
                     }
 
-                    this.ShowEnduranceValue(this.m_diskDriveManager, smartAttrs);
+                    this.ShowEnduranceValue(this.m_diskDrive, smartAttrs);
 
-                    this.ShowPowerOnTimeValue(this.m_diskDriveManager.BusInterface, smartAttrs);
+                    this.ShowPowerOnTimeValue(this.m_diskDrive.BusInterface, smartAttrs);
 
                     smartAttrs.Clear();
                 }
 
                 dispatcherTimer.Start();
             }
-            //Lock this.m_diskDriveManager, end
+            //Lock this.m_diskDrive, end
         }
 
         #endregion
