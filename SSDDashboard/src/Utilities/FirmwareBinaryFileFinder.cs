@@ -35,8 +35,6 @@ namespace SSDDashboard.Utilities
         {
             bool isLatestExist = false;
 
-            GenericDiskDrive currentDiskDrive = null;
-
             string metadataFilePath = string.Empty;
             string newFirmwareRevision = string.Empty;
             string newFirmwareBinaryFilePath = string.Empty;
@@ -49,8 +47,6 @@ namespace SSDDashboard.Utilities
             if (targetDiskDrive == null)
                 return isLatestExist;
 
-            currentDiskDrive = targetDiskDrive;
-
             metadataFilePath = MetadataFileInfo.GetFilePath();
 
             // Without a metadata file there is nothing to look up, so the result stays false.
@@ -59,8 +55,8 @@ namespace SSDDashboard.Utilities
                 // This reads the FirmwareUpdateCombinationV2 list. ReadNewFirmwareFilePath reads
                 // the FirmwareUpdateCombination list and is not used here.
                 ReadNewFirmwareFilePathEx(
-                    currentDiskDrive.ControllerVendor,
-                    currentDiskDrive.IdentifyDeviceData.FirmwareRevision,
+                    targetDiskDrive.ControllerVendor,
+                    targetDiskDrive.IdentifyDeviceData.FirmwareRevision,
                     metadataFilePath, out newFirmwareRevision, out newFirmwareBinaryFilePath);
 
                 // The && operators short-circuit, so the model check runs only once the file is
@@ -69,7 +65,7 @@ namespace SSDDashboard.Utilities
                 if (string.IsNullOrEmpty(newFirmwareBinaryFilePath) == false && string.IsNullOrWhiteSpace(newFirmwareBinaryFilePath) == false &&
                     string.IsNullOrEmpty(newFirmwareRevision) == false && string.IsNullOrWhiteSpace(newFirmwareRevision) == false &&
                     File.Exists(newFirmwareBinaryFilePath) == true && FirmwareBinaryInspector.IsSameModel(
-                    currentDiskDrive.ControllerVendor, currentDiskDrive.IdentifyDeviceData.ControllerID, currentDiskDrive.IdentifyDeviceData.FirmwareRevision, newFirmwareBinaryFilePath) == true)
+                    targetDiskDrive.ControllerVendor, targetDiskDrive.IdentifyDeviceData.ControllerID, targetDiskDrive.IdentifyDeviceData.FirmwareRevision, newFirmwareBinaryFilePath) == true)
                 {
                     pNewFirmwareBinaryRevision = newFirmwareRevision;
                     pNewFirmwareBinaryFilePath = newFirmwareBinaryFilePath;
@@ -88,21 +84,21 @@ namespace SSDDashboard.Utilities
         /// file, a failed read, an empty list or no match.
         /// </summary>
         public static void ReadNewFirmwareFilePath(
-            StorageControllerVendors sourceControllerVendirID,
+            StorageControllerVendors sourceControllerVendor,
             string sourceFirmwareRevision,
             string sourceMetadataFilePath,
-            out string desitnationBinaryFirmwareRevision,
-            out string desitnationBinaryFilePath)
+            out string destinationBinaryFirmwareRevision,
+            out string destinationBinaryFilePath)
         {
             GenericConfigurationFile<List<FirmwareUpdateCombination>> firmwareUpdateCombinations = null;
             List<FirmwareUpdateCombination> updateFirmwareCombinationList = null;
 
             int firmwareUpdateCombinationIndex = -1;
 
-            desitnationBinaryFirmwareRevision = string.Empty;
-            desitnationBinaryFilePath = string.Empty;
+            destinationBinaryFirmwareRevision = string.Empty;
+            destinationBinaryFilePath = string.Empty;
 
-            if (sourceControllerVendirID == StorageControllerVendors.Unknown)
+            if (sourceControllerVendor == StorageControllerVendors.Unknown)
                 return;
 
             if (string.IsNullOrEmpty(sourceFirmwareRevision) == true || string.IsNullOrWhiteSpace(sourceFirmwareRevision) == true)
@@ -125,16 +121,16 @@ namespace SSDDashboard.Utilities
             if (updateFirmwareCombinationList.Count == 0)
                 return;
 
-            firmwareUpdateCombinationIndex = MetadataFileInfo.IndexOf(updateFirmwareCombinationList, sourceControllerVendirID, sourceFirmwareRevision);
+            firmwareUpdateCombinationIndex = MetadataFileInfo.IndexOf(updateFirmwareCombinationList, sourceControllerVendor, sourceFirmwareRevision);
 
             // -1 means no entry matches both the vendor and the current revision.
             if (firmwareUpdateCombinationIndex == -1)
                 return;
 
-            desitnationBinaryFirmwareRevision = updateFirmwareCombinationList[firmwareUpdateCombinationIndex].NewVersionFile.NewVersion;
+            destinationBinaryFirmwareRevision = updateFirmwareCombinationList[firmwareUpdateCombinationIndex].NewVersionFile.NewVersion;
             // RelativePath is resolved under the firmware modules directory. If RelativePath is
             // rooted, Path.Combine returns it unchanged.
-            desitnationBinaryFilePath = Path.Combine(MetadataFileInfo.GetFirmwareModulesDirectoryPath(), updateFirmwareCombinationList[firmwareUpdateCombinationIndex].NewVersionFile.RelativePath);
+            destinationBinaryFilePath = Path.Combine(MetadataFileInfo.GetFirmwareModulesDirectoryPath(), updateFirmwareCombinationList[firmwareUpdateCombinationIndex].NewVersionFile.RelativePath);
         }
 
         /// <summary>
@@ -142,21 +138,21 @@ namespace SSDDashboard.Utilities
         /// entries. A change to one method's rules needs the same change in the other.
         /// </summary>
         public static void ReadNewFirmwareFilePathEx(
-            StorageControllerVendors sourceControllerVendirID,
+            StorageControllerVendors sourceControllerVendor,
             string sourceFirmwareRevision,
             string sourceMetadataFilePath,
-            out string desitnationBinaryFirmwareRevision,
-            out string desitnationBinaryFilePath)
+            out string destinationBinaryFirmwareRevision,
+            out string destinationBinaryFilePath)
         {
             GenericConfigurationFile<List<FirmwareUpdateCombinationV2>> firmwareUpdateCombinations = null;
             List<FirmwareUpdateCombinationV2> updateFirmwareCombinationList = null;
 
             int firmwareUpdateCombinationIndex = -1;
 
-            desitnationBinaryFirmwareRevision = string.Empty;
-            desitnationBinaryFilePath = string.Empty;
+            destinationBinaryFirmwareRevision = string.Empty;
+            destinationBinaryFilePath = string.Empty;
 
-            if (sourceControllerVendirID == StorageControllerVendors.Unknown)
+            if (sourceControllerVendor == StorageControllerVendors.Unknown)
                 return;
 
             if (string.IsNullOrEmpty(sourceFirmwareRevision) == true || string.IsNullOrWhiteSpace(sourceFirmwareRevision) == true)
@@ -178,13 +174,13 @@ namespace SSDDashboard.Utilities
             if (updateFirmwareCombinationList.Count == 0)
                 return;
 
-            firmwareUpdateCombinationIndex = MetadataFileInfo.IndexOf(updateFirmwareCombinationList, sourceControllerVendirID, sourceFirmwareRevision);
+            firmwareUpdateCombinationIndex = MetadataFileInfo.IndexOf(updateFirmwareCombinationList, sourceControllerVendor, sourceFirmwareRevision);
 
             if (firmwareUpdateCombinationIndex == -1)
                 return;
 
-            desitnationBinaryFirmwareRevision = updateFirmwareCombinationList[firmwareUpdateCombinationIndex].NewVersionFile.NewVersion;
-            desitnationBinaryFilePath = Path.Combine(MetadataFileInfo.GetFirmwareModulesDirectoryPath(), updateFirmwareCombinationList[firmwareUpdateCombinationIndex].NewVersionFile.RelativePath);
+            destinationBinaryFirmwareRevision = updateFirmwareCombinationList[firmwareUpdateCombinationIndex].NewVersionFile.NewVersion;
+            destinationBinaryFilePath = Path.Combine(MetadataFileInfo.GetFirmwareModulesDirectoryPath(), updateFirmwareCombinationList[firmwareUpdateCombinationIndex].NewVersionFile.RelativePath);
         }
     }
 }
