@@ -41,7 +41,7 @@ namespace SSDDashboard.Themes
         {
             // AL, BL and CL get a dark window: black, or the cross-pattern tile when asked. Every
             // other product line gets the white brush resource.
-            Brush newDarkAutoTuneBackgroundBrush = null;
+            Brush newBackgroundBrush = null;
 
             switch (newMotherboardProductType)
             {
@@ -53,26 +53,26 @@ namespace SSDDashboard.Themes
                         // TryFindResource returns null rather than throwing when the key is
                         // absent, so the white brush is the fallback. If that is absent too, null
                         // is returned.
-                        newDarkAutoTuneBackgroundBrush = (Brush)windowObject.TryFindResource("CrossPatternTileImageBrush");
-                        if (newDarkAutoTuneBackgroundBrush == null)
+                        newBackgroundBrush = (Brush)windowObject.TryFindResource("CrossPatternTileImageBrush");
+                        if (newBackgroundBrush == null)
                         {
-                            newDarkAutoTuneBackgroundBrush = (Brush)windowObject.TryFindResource("WhiteColorBrush");
+                            newBackgroundBrush = (Brush)windowObject.TryFindResource("WhiteColorBrush");
                         }
                     }
                     else
                     {
                         // A new SolidColorBrush is built on every call, so callers never share or
                         // freeze one instance.
-                        newDarkAutoTuneBackgroundBrush = new SolidColorBrush(Colors.Black);
+                        newBackgroundBrush = new SolidColorBrush(Colors.Black);
                     }
                     break;
                 default:
                     // The cross-pattern flag is ignored here; non-dark product lines always look
                     // up the white brush, which may come back null.
-                    newDarkAutoTuneBackgroundBrush = (Brush)windowObject.TryFindResource("WhiteColorBrush");
+                    newBackgroundBrush = (Brush)windowObject.TryFindResource("WhiteColorBrush");
                     break;
             }
-            return newDarkAutoTuneBackgroundBrush;
+            return newBackgroundBrush;
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace SSDDashboard.Themes
         public static Brush FindWindowGlowBrush(FrameworkElement windowObject, MotherboardProductTypes newMotherboardProductType, bool bOnlyFindStandard = true)
         {
             // bOnlyFindStandard is not read, so the result depends only on the product line.
-            Brush newDarkAutoTuneBackgroundBrush = null;
+            Brush newGlowBrush = null;
 
             switch (newMotherboardProductType)
             {
@@ -94,14 +94,14 @@ namespace SSDDashboard.Themes
                 case MotherboardProductTypes.CL:
                     // Dark product lines glow with the theme accent brush, which can be null if no
                     // AccentColorBrush is in scope.
-                    newDarkAutoTuneBackgroundBrush = (Brush)windowObject.TryFindResource("AccentColorBrush");
+                    newGlowBrush = (Brush)windowObject.TryFindResource("AccentColorBrush");
                     break;
                 default:
                     // Other product lines get a fixed opaque dark grey glow, ARGB 255, 48, 48, 48.
-                    newDarkAutoTuneBackgroundBrush = new SolidColorBrush(Color.FromArgb(255, 48, 48, 48));
+                    newGlowBrush = new SolidColorBrush(Color.FromArgb(255, 48, 48, 48));
                     break;
             }
-            return newDarkAutoTuneBackgroundBrush;
+            return newGlowBrush;
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace SSDDashboard.Themes
         public static Brush FindLeftBackgroundWindowTitleBrush(FrameworkElement windowObject, MotherboardProductTypes newMotherboardProductType)
         {
             string stringTitleId = string.Empty;
-            Brush newDarkAutoTuneBackgroundBrush = null;
+            Brush newTitleBrush = null;
 
             // Only AL, BL and CL have a left title tile; for others the empty key sends the code
             // straight to the transparent brush.
@@ -142,19 +142,19 @@ namespace SSDDashboard.Themes
             {
                 // The cast is to ImageBrush, so a resource of another Brush type under this key
                 // throws InvalidCastException instead of falling back.
-                newDarkAutoTuneBackgroundBrush = (ImageBrush)windowObject.TryFindResource(stringTitleId);
-                if (newDarkAutoTuneBackgroundBrush == null)
+                newTitleBrush = (ImageBrush)windowObject.TryFindResource(stringTitleId);
+                if (newTitleBrush == null)
                 {
                     // Transparent rather than null, so callers can assign the result to Background
                     // without a null check.
-                    newDarkAutoTuneBackgroundBrush = new SolidColorBrush(Colors.Transparent);
+                    newTitleBrush = new SolidColorBrush(Colors.Transparent);
                 }
             }
             else
             {
-                newDarkAutoTuneBackgroundBrush = new SolidColorBrush(Colors.Transparent);
+                newTitleBrush = new SolidColorBrush(Colors.Transparent);
             }
-            return newDarkAutoTuneBackgroundBrush;
+            return newTitleBrush;
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace SSDDashboard.Themes
         public static Brush FindRightBackgroundWindowTitleBrush(FrameworkElement windowObject, MotherboardProductTypes newMotherboardProductType)
         {
             string stringTitleId = string.Empty;
-            Brush newDarkAutoTuneBackgroundBrush = null;
+            Brush newTitleBrush = null;
 
             switch (newMotherboardProductType)
             {
@@ -194,17 +194,17 @@ namespace SSDDashboard.Themes
             {
                 // Unlike the left tile this casts to Brush, so any brush type under the key is
                 // accepted.
-                newDarkAutoTuneBackgroundBrush = (Brush)windowObject.TryFindResource(stringTitleId);
-                if (newDarkAutoTuneBackgroundBrush == null)
+                newTitleBrush = (Brush)windowObject.TryFindResource(stringTitleId);
+                if (newTitleBrush == null)
                 {
-                    newDarkAutoTuneBackgroundBrush = new SolidColorBrush(Colors.Transparent);
+                    newTitleBrush = new SolidColorBrush(Colors.Transparent);
                 }
             }
             else
             {
-                newDarkAutoTuneBackgroundBrush = new SolidColorBrush(Colors.Transparent);
+                newTitleBrush = new SolidColorBrush(Colors.Transparent);
             }
-            return newDarkAutoTuneBackgroundBrush;
+            return newTitleBrush;
         }
 
 
@@ -219,7 +219,7 @@ namespace SSDDashboard.Themes
         public static Brush FindRightNarrowBackgroundWindowTitleBrush(FrameworkElement windowObject, MotherboardProductTypes newMotherboardProductType)
         {
             string stringTitleId = string.Empty;
-            Brush newDarkAutoTuneBackgroundBrush = null;
+            Brush newTitleBrush = null;
 
             switch (newMotherboardProductType)
             {
@@ -236,17 +236,17 @@ namespace SSDDashboard.Themes
 
             if (!string.IsNullOrEmpty(stringTitleId) && !string.IsNullOrWhiteSpace(stringTitleId))
             {
-                newDarkAutoTuneBackgroundBrush = (Brush)windowObject.TryFindResource(stringTitleId);
-                if (newDarkAutoTuneBackgroundBrush == null)
+                newTitleBrush = (Brush)windowObject.TryFindResource(stringTitleId);
+                if (newTitleBrush == null)
                 {
-                    newDarkAutoTuneBackgroundBrush = new SolidColorBrush(Colors.Transparent);
+                    newTitleBrush = new SolidColorBrush(Colors.Transparent);
                 }
             }
             else
             {
-                newDarkAutoTuneBackgroundBrush = new SolidColorBrush(Colors.Transparent);
+                newTitleBrush = new SolidColorBrush(Colors.Transparent);
             }
-            return newDarkAutoTuneBackgroundBrush;
+            return newTitleBrush;
         }
 
         /// <summary>
