@@ -195,7 +195,7 @@ namespace Norrano.Metro.Storage
                 // rebuild. Setting IsChecked here raises Checked on the new button, so the handler
                 // may run before the button is in the panel. It then reports a change from the
                 // previous SelectedIndex to 0.
-                toggleButton.IsChecked = (index == 0) ? true : false;
+                toggleButton.IsChecked = (index == 0);
 
                 // Each button binds to this control's properties, so changing Foreground,
                 // Background, ButtonWidth, ButtonHeight or ButtonMargin restyles all drive buttons
